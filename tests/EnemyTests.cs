@@ -1,0 +1,157 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class EnemyTests : Frames
+{
+    static Slider HealthOf(Enemy enemy) => enemy.transform.GetChild(1).GetChild(0).GetComponent<Slider>();
+
+    static Enemy Spawn(Vector3 position)
+    {
+        Load(1);
+        Engine.Tick();
+        var enemy = Find<ObjectPoolManager>().EnemyPool.Get();
+        enemy.transform.position = position;
+        return enemy;
+    }
+
+    [Fact]
+    public void PooledEnemyWaitsForItsSpawnEffectComesOnDiesBackToThePoolAndComesBackWhole()
+    {
+        var enemy = Spawn(new Vector3(0, 1.5f, 6));
+        var pool = Find<ObjectPoolManager>().EnemyPool;
+        Engine.Run(0.9f);
+        Near(new Vector3(0, 1.5f, 6), enemy.transform.position);
+        Engine.Run(1);
+        Assert.InRange(enemy.transform.position.z, 2, 5);
+        Near(-Vector3.forward, enemy.transform.forward);
+        for (int i = 0; i < 10; i++) enemy.TakeDamage();
+        Assert.Equal(0, HealthOf(enemy).value);
+        Assert.Equal("Dying", enemy.GetComponent<Animator>().lastTrigger);
+        Assert.True(enemy.transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
+        var still = enemy.transform.position;
+        Engine.Run(0.96f);
+        Near(still, enemy.transform.position);
+        Assert.Equal(0, pool.CountInactive);
+        Engine.Run(0.06f);
+        Assert.Equal(1, pool.CountInactive);
+        Assert.False(enemy.gameObject.activeSelf);
+        Assert.Same(enemy, pool.Get());
+        Assert.Equal(100, HealthOf(enemy).value);
+    }
+
+    [Fact]
+    public void AnEnemyTouchingThePlayerHurtsItAtMostEveryThreeTenthsAndTheBarEasesDown()
+    {
+        float health = 1;
+        var enemy = Spawn(new Vector3(0, 1.5f, 0.9f));
+        var player = GameObject.Find("Player").GetComponent<PlayerData>();
+        player.healthChannelSO.OnEventRaised += value => health = value;
+        var bar = Find<HealthBar>().GetComponent<Image>();
+        Engine.Run(1);
+        Assert.Equal(1, health);
+        Assert.Equal(1, bar.fillAmount);
+        Engine.Tick();
+        Assert.Equal(0.9f, health);
+        Engine.Tick();
+        Assert.InRange(bar.fillAmount, 0.9f, 0.999f);
+        Engine.Run(0.24f);
+        Assert.Equal(0.9f, health);
+        Engine.Run(0.06f);
+        Assert.Equal(0.8f, health);
+        player.damage = 80;
+        Engine.Run(0.32f);
+        Assert.False(enemy.gameObject.activeInHierarchy);
+        Assert.NotNull(GameObject.Find("Player"));
+    }
+
+    [Fact]
+    public void HealthCanvasFacesAwayFromTheMainCamera()
+    {
+        var canvas = Spawn(new Vector3(3, 1.5f, 6)).transform.GetChild(1);
+        canvas.position = new Vector3(3, 1.5f, 6);
+        Engine.Tick();
+        Near((canvas.position - Camera.main.transform.position).normalized, canvas.forward);
+    }
+
+    static T Walker<T>(Vector3 player) where T : MonoBehaviour
+    {
+        var ground = new GameObject("Ground");
+        ground.AddComponent<BoxCollider>();
+        ground.transform.position = new Vector3(4, -0.5f, 4);
+        ground.transform.localScale = new Vector3(10, 1, 14);
+        var target = new GameObject("Player");
+        target.transform.position = player;
+        var enemy = new GameObject("Enemy");
+        enemy.SetActive(false);
+        enemy.transform.position = new Vector3(0, 1, 0);
+        enemy.AddComponent<CharacterController>();
+        var walker = enemy.AddComponent<T>();
+        Set(walker, "slider", new GameObject("Slider").AddComponent<Slider>());
+        Set(walker, "player", target.transform);
+        enemy.SetActive(true);
+        return walker;
+    }
+
+    [Fact]
+    public void Enemy1ChasesDashesSidewaysOnFire2AndDiesAtZeroHealth()
+    {
+        var enemy = Walker<Enemy1>(new Vector3(0, 1, 20));
+        Engine.Run(0.5f);
+        Assert.InRange(enemy.transform.position.z, 1, 1.5f);
+        Near(Vector3.forward, enemy.transform.forward);
+        float x = enemy.transform.position.x;
+        Input.Hold("Fire2", true);
+        Engine.Tick();
+        Assert.Equal(x + 0.25f, enemy.transform.position.x, 3);
+        Engine.Tick();
+        Input.Hold("Fire2", false);
+        Assert.Equal(x + 0.25f, enemy.transform.position.x, 2);
+        enemy.TakeDamage(30);
+        Assert.Equal(70, enemy.slider.value);
+        enemy.TakeDamage(70);
+        Assert.False(enemy.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Enemy3KeepsItsDistanceMovingOnlyWhereItsRaysFindGround()
+    {
+        var enemy = Walker<Enemy3>(new Vector3(0, 1, 20));
+        for (int i = 0; i < 10; i++)
+        {
+            Engine.Tick();
+            Assert.InRange(enemy.transform.position.x, 0, 1);
+        }
+        Assert.InRange(enemy.transform.position.z, 0.1f, 1);
+        GameObject.Find("Player").transform.position = enemy.transform.position + new Vector3(0, 0, 6);
+        var still = enemy.transform.position;
+        Engine.Run(0.2f);
+        Near(still, enemy.transform.position);
+        GameObject.Find("Player").transform.position = still + new Vector3(0, 0, 2);
+        Engine.Run(0.2f);
+        Assert.True(enemy.transform.position.z < still.z);
+        enemy.TakeDamage(100);
+        Assert.False(enemy.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EnemySpawnerActivatesCopiesAboveTheOriginRoundItsPool()
+    {
+        var spawner = new GameObject("EnemySpawner");
+        spawner.SetActive(false);
+        var enemies = spawner.AddComponent<EnemySpawner>();
+        Set(enemies, "EnemyPrefab", Scenes.Make("Enemy", prefab: true));
+        Set(enemies, "ArrayLength", 3);
+        spawner.SetActive(true);
+        Assert.Equal(3, spawner.transform.childCount);
+        enemies.GetEnemy(2);
+        var first = spawner.transform.GetChild(0);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.False(spawner.transform.GetChild(2).gameObject.activeSelf);
+        Near(new Vector3(0, 2.5f, 0), first.position);
+        first.gameObject.SetActive(false);
+        enemies.GetEnemy(2);
+        Assert.True(spawner.transform.GetChild(2).gameObject.activeSelf);
+        Assert.True(first.gameObject.activeSelf);
+    }
+}
