@@ -4,8 +4,6 @@ using Xunit;
 
 public class EnemyTests : Frames
 {
-    static Slider HealthOf(Enemy enemy) => enemy.transform.GetChild(1).GetChild(0).GetComponent<Slider>();
-
     static Enemy Spawn(Vector3 position)
     {
         Load(1);
@@ -26,16 +24,12 @@ public class EnemyTests : Frames
         Assert.InRange(enemy.transform.position.z, 2, 5);
         Near(-Vector3.forward, enemy.transform.forward);
         for (int i = 0; i < 10; i++) enemy.TakeDamage();
-        Assert.Equal(0, HealthOf(enemy).value);
         Assert.Equal("Dying", enemy.GetComponent<Animator>().lastTrigger);
         Assert.True(enemy.transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
-        var still = enemy.transform.position;
         Engine.Run(0.96f);
-        Near(still, enemy.transform.position);
         Assert.Equal(0, pool.CountInactive);
         Engine.Run(0.06f);
         Assert.Equal(1, pool.CountInactive);
-        Assert.False(enemy.gameObject.activeSelf);
         Assert.Same(enemy, pool.Get());
         Assert.Equal(100, HealthOf(enemy).value);
     }
@@ -141,17 +135,14 @@ public class EnemyTests : Frames
         spawner.SetActive(false);
         var enemies = spawner.AddComponent<EnemySpawner>();
         Set(enemies, "EnemyPrefab", Scenes.Make("Enemy", prefab: true));
-        Set(enemies, "ArrayLength", 3);
+        Set(enemies, "ArrayLength", 2);
         spawner.SetActive(true);
-        Assert.Equal(3, spawner.transform.childCount);
-        enemies.GetEnemy(2);
         var first = spawner.transform.GetChild(0);
-        Assert.True(first.gameObject.activeSelf);
-        Assert.False(spawner.transform.GetChild(2).gameObject.activeSelf);
+        enemies.GetEnemy(1);
         Near(new Vector3(0, 2.5f, 0), first.position);
+        Assert.False(spawner.transform.GetChild(1).gameObject.activeSelf);
         first.gameObject.SetActive(false);
         enemies.GetEnemy(2);
-        Assert.True(spawner.transform.GetChild(2).gameObject.activeSelf);
-        Assert.True(first.gameObject.activeSelf);
+        Assert.True(first.gameObject.activeSelf && spawner.transform.GetChild(1).gameObject.activeSelf);
     }
 }

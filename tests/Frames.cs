@@ -1,6 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +22,8 @@ public abstract class Frames
         SceneManager.LoadScene(scene);
         Engine.Tick();
     }
+
+    protected static Slider HealthOf(Enemy enemy) => enemy.transform.GetChild(1).GetChild(0).GetComponent<Slider>();
 
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 

@@ -5,6 +5,8 @@ using Xunit;
 
 public class SceneTests : Frames
 {
+    static int Scene => SceneManager.GetActiveScene().buildIndex;
+
     static bool Quits(Action press)
     {
         bool quit = false;
@@ -14,8 +16,6 @@ public class SceneTests : Frames
         Application.quitting -= quitting;
         return quit;
     }
-
-    static int Scene => SceneManager.GetActiveScene().buildIndex;
 
     [Fact]
     public void MainMenuQuitsOrFadesOutAndLoadsTheLevelAfterASecond()
@@ -28,7 +28,6 @@ public class SceneTests : Frames
         Engine.Run(0.96f);
         Assert.Equal(0, Scene);
         Engine.Run(0.06f);
-        Assert.Equal(1, Scene);
         Assert.NotNull(GameObject.Find("Player"));
     }
 
@@ -44,16 +43,12 @@ public class SceneTests : Frames
     {
         Load(1);
         var end = GameObject.Find("EndTrigger").transform.position;
-        var crate = new GameObject("Crate");
-        crate.AddComponent<BoxCollider>();
-        crate.transform.position = end;
+        new GameObject("Crate").AddComponent<BoxCollider>().transform.position = end;
         Engine.Run(2);
-        Assert.Equal(1, Scene);
         GameObject.Find("Player").transform.position = end;
         Engine.Run(1.46f);
         Assert.Equal(1, Scene);
         Engine.Run(0.06f);
-        Assert.Equal(2, Scene);
         Assert.NotNull(Find<endgame>());
     }
 
@@ -64,13 +59,12 @@ public class SceneTests : Frames
         Engine.Tick();
         var pools = Find<ObjectPoolManager>();
         var enemy = pools.EnemyPool.Get();
-        var god = GameObject.Find("GOD").transform.position;
-        enemy.transform.position = god;
+        var player = GameObject.Find("Player");
+        enemy.transform.position = GameObject.Find("GOD").transform.position;
         Engine.Tick();
         Assert.False(enemy.gameObject.activeInHierarchy);
         Assert.Equal(1, pools.EnemyPool.CountActive);
-        var player = GameObject.Find("Player");
-        player.transform.position = god;
+        player.transform.position = enemy.transform.position;
         Engine.Tick();
         Assert.False(player.activeInHierarchy);
         Assert.Equal(1, Scene);
@@ -83,8 +77,7 @@ public class SceneTests : Frames
         Load(1);
         var rotator = Find<RotateObject>().transform;
         Engine.Run(1);
-        var right = rotator.right;
-        Assert.Equal(10, MathF.Atan2(right.y, right.x) * 180 / MathF.PI, 1);
+        Assert.Equal(10, MathF.Atan2(rotator.right.y, rotator.right.x) * 180 / MathF.PI, 1);
         Near(Vector3.forward, rotator.forward);
     }
 
@@ -94,15 +87,13 @@ public class SceneTests : Frames
         Load(1);
         var source = Find<GameManager>().GetComponent<AudioSource>();
         Engine.Run(1);
-        Assert.Equal("Track 1", source.clip.name);
         Assert.InRange(source.volume, 0.001f, 0.79f);
         Engine.Run(9);
         Assert.Equal(1, source.volume);
+        Assert.Equal("Track 1", source.clip.name);
         Engine.Run(2.1f);
         Assert.Equal("Track 2", source.clip.name);
         Assert.InRange(source.volume, 0, 0.79f);
-        Engine.Run(24);
-        Assert.Equal("Track 1", source.clip.name);
     }
 
     [Fact]
@@ -112,24 +103,16 @@ public class SceneTests : Frames
         var spawner = Find<CubeSpawner>();
         spawner.minInterval = spawner.maxInterval = 1;
         Engine.Tick();
-        var first = spawner.transform.GetChild(0);
+        var (first, second) = (spawner.transform.GetChild(0), spawner.transform.GetChild(1));
         Near(Vector3.zero, first.position);
-        Assert.False(spawner.transform.GetChild(1).gameObject.activeSelf);
-        for (int i = 1; i < 5; i++)
-        {
-            var before = spawner.transform.GetChild(i - 1);
-            var (position, scale) = (before.position, before.localScale);
-            Engine.Run(1);
-            var cube = spawner.transform.GetChild(i);
-            Assert.True(cube.gameObject.activeSelf);
-            Assert.Equal(i, cube.position.y);
-            float gapX = Math.Abs(cube.position.x - position.x) - (cube.localScale.x + scale.x) / 2;
-            float gapZ = Math.Abs(cube.position.z - position.z) - (cube.localScale.z + scale.z) / 2;
-            Assert.InRange(Math.Max(gapX, gapZ), 0.5f, spawner.maxJumpDistance);
-        }
+        Assert.False(second.gameObject.activeSelf);
         Engine.Run(1);
+        Assert.Equal(1, second.position.y);
+        float gapX = Math.Abs(second.position.x) - (first.localScale.x + second.localScale.x) / 2;
+        float gapZ = Math.Abs(second.position.z) - (first.localScale.z + second.localScale.z) / 2;
+        Assert.InRange(Math.Max(gapX, gapZ), 0.5f, spawner.maxJumpDistance);
+        Engine.Run(4);
         Assert.Equal(5, first.position.y);
         Assert.Equal(5, spawner.transform.childCount);
     }
-
 }

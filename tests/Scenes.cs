@@ -53,6 +53,20 @@ public static class Scenes
 
         var player = Box(Make("Player", new Vector3(0, 1.5f, 0)), new Vector3(1, 2, 1));
         player.AddComponent<PlayerData>().healthChannelSO = health;
+        var weapon = player.AddComponent<Weapon>();
+        weapon.Opm = pools;
+        weapon.barrel = Make("Barrel", new Vector3(0, 1.5f, 1.2f), player.transform).transform;
+        weapon.bulletCountChannelSO = ScriptableObject.CreateInstance<BulletCountChannelSO>();
+        weapon.weaponScriptableObject = ScriptableObject.CreateInstance<WeaponScriptableObject>();
+        weapon.weaponScriptableObject.OnfireAudioClip = Clip("Fire");
+        weapon.weaponScriptableObject.OnEmptyAudioClip = Clip("Empty");
+        weapon.weaponScriptableObject.OnReloadAudioClip = Clip("Reload");
+        var ammo = weapon.weaponScriptableObject.GunAmmonation = ScriptableObject.CreateInstance<AmmoScriptableObject>();
+        (ammo.Speed, ammo.BulletLife) = (30, 2);
+        ammo.OnDestroyVFX = Make("ImpactVFX", prefab: true).AddComponent<ImpactVFX>();
+        var bullet = Box(Make("Bullet", prefab: true), new Vector3(0.2f, 0.2f, 0.2f));
+        bullet.AddComponent<Rigidbody>();
+        ammo.AmmoPrefab = bullet.AddComponent<Bullet>();
 
         var bar = Make("HealthBar");
         bar.AddComponent<Image>();
