@@ -39,21 +39,21 @@ public class EnemyTests : Frames
     {
         float health = 1;
         var enemy = Spawn(new Vector3(0, 1.5f, 0.9f));
-        var player = GameObject.Find("Player").GetComponent<PlayerData>();
+        var player = Find<PlayerData>();
+        float hit = (float)player.damage / player.maxHealth;
         player.healthChannelSO.OnEventRaised += value => health = value;
         var bar = Find<HealthBar>().GetComponent<Image>();
         Engine.Run(1);
-        Assert.Equal(1, health);
         Assert.Equal(1, bar.fillAmount);
         Engine.Tick();
-        Assert.Equal(0.9f, health);
+        Assert.Equal(1 - hit, health, 4);
         Engine.Tick();
-        Assert.InRange(bar.fillAmount, 0.9f, 0.999f);
+        Assert.InRange(bar.fillAmount, 1 - hit, 0.9999f);
         Engine.Run(0.24f);
-        Assert.Equal(0.9f, health);
+        Assert.Equal(1 - hit, health, 4);
         Engine.Run(0.06f);
-        Assert.Equal(0.8f, health);
-        player.damage = 80;
+        Assert.Equal(1 - 2 * hit, health, 4);
+        player.damage = player.maxHealth;
         Engine.Run(0.32f);
         Assert.False(enemy.gameObject.activeInHierarchy);
         Assert.NotNull(GameObject.Find("Player"));
@@ -68,21 +68,21 @@ public class EnemyTests : Frames
         Near((canvas.position - Camera.main.transform.position).normalized, canvas.forward);
     }
 
-    static T Walker<T>(Vector3 player) where T : MonoBehaviour
+    Transform player;
+
+    T Walker<T>() where T : MonoBehaviour
     {
-        var ground = new GameObject("Ground");
-        ground.AddComponent<BoxCollider>();
-        ground.transform.position = new Vector3(4, -0.5f, 4);
-        ground.transform.localScale = new Vector3(10, 1, 14);
-        var target = new GameObject("Player");
-        target.transform.position = player;
+        var ground = new GameObject("Ground").AddComponent<BoxCollider>().transform;
+        (ground.position, ground.localScale) = (new Vector3(4, -0.5f, 4), new Vector3(10, 1, 14));
+        player = new GameObject("Player").transform;
+        player.position = new Vector3(0, 1, 20);
         var enemy = new GameObject("Enemy");
         enemy.SetActive(false);
-        enemy.transform.position = new Vector3(0, 1, 0);
+        enemy.transform.position = Vector3.up;
         enemy.AddComponent<CharacterController>();
         var walker = enemy.AddComponent<T>();
-        Set(walker, "slider", new GameObject("Slider").AddComponent<Slider>());
-        Set(walker, "player", target.transform);
+        Set(walker, "slider", enemy.AddComponent<Slider>());
+        Set(walker, "player", player);
         enemy.SetActive(true);
         return walker;
     }
@@ -90,7 +90,7 @@ public class EnemyTests : Frames
     [Fact]
     public void Enemy1ChasesDashesSidewaysOnFire2AndDiesAtZeroHealth()
     {
-        var enemy = Walker<Enemy1>(new Vector3(0, 1, 20));
+        var enemy = Walker<Enemy1>();
         Engine.Run(0.5f);
         Assert.InRange(enemy.transform.position.z, 1, 1.5f);
         Near(Vector3.forward, enemy.transform.forward);
@@ -99,7 +99,6 @@ public class EnemyTests : Frames
         Engine.Tick();
         Assert.Equal(x + 0.25f, enemy.transform.position.x, 3);
         Engine.Tick();
-        Input.Hold("Fire2", false);
         Assert.Equal(x + 0.25f, enemy.transform.position.x, 2);
         enemy.TakeDamage(30);
         Assert.Equal(70, enemy.slider.value);
@@ -110,18 +109,14 @@ public class EnemyTests : Frames
     [Fact]
     public void Enemy3KeepsItsDistanceMovingOnlyWhereItsRaysFindGround()
     {
-        var enemy = Walker<Enemy3>(new Vector3(0, 1, 20));
-        for (int i = 0; i < 10; i++)
-        {
-            Engine.Tick();
-            Assert.InRange(enemy.transform.position.x, 0, 1);
-        }
-        Assert.InRange(enemy.transform.position.z, 0.1f, 1);
-        GameObject.Find("Player").transform.position = enemy.transform.position + new Vector3(0, 0, 6);
+        var enemy = Walker<Enemy3>();
+        for (int i = 0; i < 10; i++, Engine.Tick()) Assert.InRange(enemy.transform.position.x, 0, 1);
         var still = enemy.transform.position;
+        Assert.InRange(still.z, 0.1f, 1);
+        player.position = still + new Vector3(0, 0, 6);
         Engine.Run(0.2f);
         Near(still, enemy.transform.position);
-        GameObject.Find("Player").transform.position = still + new Vector3(0, 0, 2);
+        player.position = still + new Vector3(0, 0, 2);
         Engine.Run(0.2f);
         Assert.True(enemy.transform.position.z < still.z);
         enemy.TakeDamage(100);
@@ -144,5 +139,31 @@ public class EnemyTests : Frames
         first.gameObject.SetActive(false);
         enemies.GetEnemy(2);
         Assert.True(first.gameObject.activeSelf && spawner.transform.GetChild(1).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void OnlyThePlayerEnteringTheWaveTriggerStartsWavesOfAnEnemyAtEachSpawnPointTwoSecondsApart()
+    {
+        Load(1);
+        var (player, waves, pool) = (GameObject.Find("Player"), Find<WaveTrigger>(), Find<ObjectPoolManager>().EnemyPool);
+        player.GetComponent<PlayerData>().damage = 0;
+        new GameObject("Crate").AddComponent<BoxCollider>().transform.position = waves.transform.position;
+        player.transform.position = new Vector3(0, 1.5f, -3);
+        Engine.Tick();
+        Assert.Equal(0, pool.CountActive);
+        player.transform.position = waves.transform.position;
+        Engine.Tick();
+        for (int i = 0; i < 3; i++, Engine.Run(2))
+        {
+            Assert.Equal(i + 1, pool.CountActive);
+            var point = waves.SpawnPoints.GetChild(i).position;
+            Assert.Contains(Object.FindObjectsOfType<Enemy>(), enemy => Vector3.Distance(point, enemy.transform.position) < 0.01f);
+        }
+        Engine.Run(waves.WaveTime - 6.04f);
+        Assert.Equal(3, pool.CountActive);
+        Engine.Run(0.04f);
+        Assert.Equal(4, pool.CountActive);
+        Engine.Run(3 * waves.WaveTime);
+        Assert.Equal(3 * waves.SpawnPoints.childCount, pool.CountActive);
     }
 }

@@ -31,5 +31,5 @@ public abstract class Frames
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 
     protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
-        Assert.True(Vector3.Distance(expected, actual) <= tolerance, $"expected {expected}, was {actual}");
+        Assert.InRange(Vector3.Distance(expected, actual), 0, tolerance);
 }

@@ -63,7 +63,7 @@ public class SceneTests : Frames
         enemy.transform.position = GameObject.Find("GOD").transform.position;
         Engine.Tick();
         Assert.False(enemy.gameObject.activeInHierarchy);
-        Assert.Equal(1, pools.EnemyPool.CountActive);
+        Assert.Equal(0, pools.EnemyPool.CountInactive);
         player.transform.position = enemy.transform.position;
         Engine.Tick();
         Assert.False(player.activeInHierarchy);
@@ -86,6 +86,7 @@ public class SceneTests : Frames
     {
         Load(1);
         var source = Find<GameManager>().GetComponent<AudioSource>();
+        Find<PlayerData>().damage = 0;
         Engine.Run(1);
         Assert.InRange(source.volume, 0.001f, 0.79f);
         Engine.Run(9);

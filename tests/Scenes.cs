@@ -6,13 +6,17 @@ using UnityEngine.UI;
 // Builds scenes 0, 1 and 2 in code, as their scene files would.
 public static class Scenes
 {
-    static readonly List<GameObject> roots = new List<GameObject>();
+    static readonly List<GameObject> roots = new();
 
     public static void Build(Scene scene, LoadSceneMode mode)
     {
-        if (scene.buildIndex == 0) Menu();
-        else if (scene.buildIndex == 1) Level();
-        else End();
+        if (scene.buildIndex == 1) Level();
+        else if (scene.buildIndex == 2) Make("EndScreen").AddComponent<endgame>();
+        else
+        {
+            var menu = Make("MainMenu");
+            menu.AddComponent<MainMenu>().animator = menu.AddComponent<Animator>();
+        }
         roots.ForEach(g => g.SetActive(true));
         roots.Clear();
     }
@@ -34,14 +38,6 @@ public static class Scenes
         return g;
     }
 
-    static void Menu()
-    {
-        var menu = Make("MainMenu");
-        menu.AddComponent<MainMenu>().animator = menu.AddComponent<Animator>();
-    }
-
-    static void End() => Make("EndScreen").AddComponent<endgame>();
-
     static void Level()
     {
         var health = ScriptableObject.CreateInstance<HealthChannelSO>();
@@ -52,16 +48,15 @@ public static class Scenes
         camera.AddComponent<Camera>();
 
         var player = Box(Make("Player", new Vector3(0, 1.5f, 0)), new Vector3(1, 2, 1));
-        player.AddComponent<PlayerData>().healthChannelSO = health;
+        var data = player.AddComponent<PlayerData>();
+        (data.healthChannelSO, data.maxHealth) = (health, 1000);
         var weapon = player.AddComponent<Weapon>();
         weapon.Opm = pools;
-        weapon.barrel = Make("Barrel", new Vector3(0, 1.5f, 1.2f), player.transform).transform;
+        weapon.barrel = Make("Barrel", new Vector3(0, 2, 1.2f), player.transform).transform;
         weapon.bulletCountChannelSO = ScriptableObject.CreateInstance<BulletCountChannelSO>();
-        weapon.weaponScriptableObject = ScriptableObject.CreateInstance<WeaponScriptableObject>();
-        weapon.weaponScriptableObject.OnfireAudioClip = Clip("Fire");
-        weapon.weaponScriptableObject.OnEmptyAudioClip = Clip("Empty");
-        weapon.weaponScriptableObject.OnReloadAudioClip = Clip("Reload");
-        var ammo = weapon.weaponScriptableObject.GunAmmonation = ScriptableObject.CreateInstance<AmmoScriptableObject>();
+        var settings = weapon.weaponScriptableObject = ScriptableObject.CreateInstance<WeaponScriptableObject>();
+        (settings.OnfireAudioClip, settings.OnEmptyAudioClip, settings.OnReloadAudioClip) = (Clip("Fire"), Clip("Empty"), Clip("Reload"));
+        var ammo = settings.GunAmmonation = ScriptableObject.CreateInstance<AmmoScriptableObject>();
         (ammo.Speed, ammo.BulletLife) = (30, 2);
         ammo.OnDestroyVFX = Make("ImpactVFX", prefab: true).AddComponent<ImpactVFX>();
         var bullet = Box(Make("Bullet", prefab: true), new Vector3(0.2f, 0.2f, 0.2f));
@@ -83,6 +78,10 @@ public static class Scenes
         enemies.Opm = pools;
         enemies.enemyScriptableObject = ScriptableObject.CreateInstance<EnemyScriptableObject>();
         enemies.enemyScriptableObject.EnemyPrefab = EnemyPrefab();
+        var waves = Box(Make("WaveTrigger", player.transform.position), new Vector3(4, 4, 4), true).AddComponent<WaveTrigger>();
+        (waves.enemyManager, waves.WaveTime) = (enemies, 8);
+        waves.SpawnPoints = Make("SpawnPoints").transform;
+        for (int x = -3; x <= 3; x += 3) Make("SpawnPoint", new Vector3(x, 1.5f, 6), waves.SpawnPoints);
 
         Box(Make("GOD", new Vector3(0, -20, 0)), new Vector3(1000, 2, 1000), true).AddComponent<GOD>();
         Box(Make("EndTrigger", new Vector3(0, 1.5f, 80)), new Vector3(4, 4, 4), true).AddComponent<EndTrigger>();

@@ -24,7 +24,6 @@ public struct Vector3
     public static Vector3 operator *(float f, Vector3 a) => a * f;
     public static Vector3 operator /(Vector3 a, float f) => new(a.x / f, a.y / f, a.z / f);
     public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
-    public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 }
 
 public struct Vector2

@@ -18,7 +18,6 @@ public class ParticleSystem : Component
     {
         internal ParticleSystem system;
         public ParticleSystemStopAction stopAction { get => system.stopAction; set => system.stopAction = value; }
-        public float duration { get => system.duration; set => system.duration = value; }
     }
 
     public void Play()
@@ -62,8 +61,7 @@ public class Animator : Behaviour
     public void SetTrigger(string name)
     {
         lastTrigger = name;
-        pending.RemoveAll(p => p.trigger == name);
-        pending.AddRange(events.Where(e => e.trigger == name).Select(e => (name, Time.time + e.seconds, e.method)));
+        if (!pending.Any(p => p.trigger == name)) pending.AddRange(events.Where(e => e.trigger == name).Select(e => (name, Time.time + e.seconds, e.method)));
     }
 
     internal override void Step(float dt)

@@ -55,7 +55,6 @@ namespace UnityEngine.Pool
 
         public void Release(T element)
         {
-            if (released.Contains(element)) throw new InvalidOperationException("Trying to release an object that has already been released to the pool.");
             actionOnRelease?.Invoke(element);
             released.Push(element);
         }

@@ -13,6 +13,7 @@ public class Object
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, null, position, rotation);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, null, default);
     public static T FindObjectOfType<T>() where T : Object => Engine.All<T>().FirstOrDefault();
+    public static T[] FindObjectsOfType<T>() where T : Object => Engine.All<T>().ToArray();
     public static void Destroy(Object obj)
     {
         if (obj is not GameObject g) return;
