@@ -26,8 +26,11 @@ public static class Scenes
         var g = new GameObject(name);
         g.transform.position = position;
         if (parent != null) g.transform.SetParent(parent);
-        else g.SetActive(false);
-        if (parent == null && !prefab) roots.Add(g);
+        else
+        {
+            g.SetActive(false);
+            if (!prefab) roots.Add(g);
+        }
         return g;
     }
 
