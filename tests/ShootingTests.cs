@@ -97,12 +97,15 @@ public class ShootingTests : Frames
         prefab.AddComponent<Rigidbody>();
         var barrel = new GameObject("Barrel").transform;
         barrel.position = new Vector3(1, 2, 3);
-        var gun = new Gun { barrel = barrel, BullerPrefab = prefab, BulletContainer = new GameObject("Bullets").transform, currentAmmo = 2 };
+        var gun = new Gun { ArrayLength = 22, barrel = barrel, BullerPrefab = prefab, BulletContainer = new GameObject("Bullets").transform, currentAmmo = 2 };
         for (int i = 0; i < 3; i++) gun.Fire();
         Assert.Equal(2, gun.BulletContainer.childCount);
         var bullet = gun.BulletContainer.GetChild(1);
         Assert.True(bullet.gameObject.activeSelf);
         Near(barrel.position, bullet.position);
         Near(Vector3.forward * gun.speed, bullet.GetComponent<Rigidbody>().velocity, gun.speed / gun.stability);
+        gun.currentAmmo = 21;
+        for (int i = 0; i < 21; i++) gun.Fire();
+        Assert.Equal(22, gun.BulletContainer.childCount);
     }
 }
