@@ -20,7 +20,7 @@ public class ObjectPoolManager : MonoBehaviour
     private Bullet CreateBullet()
     {
         Bullet bullet=Instantiate(AmmoScripObj.AmmoPrefab);
-        bullet.Omp=this;
+        bullet.Opm=this;
         bullet.SetSpeed=AmmoScripObj.Speed;
         bullet.SetBulletLife=AmmoScripObj.BulletLife;
         return bullet;
@@ -36,7 +36,7 @@ public class ObjectPoolManager : MonoBehaviour
     private Enemy CreateEnemy()
     {
         Enemy enemy=Instantiate(EnemyScripObj.EnemyPrefab);
-        enemy.Omp=this;
+        enemy.Opm=this;
         enemy.SetAllParameters(EnemyScripObj.damage,EnemyScripObj.speed,EnemyScripObj.jumpHeight);
         return enemy;
     }
